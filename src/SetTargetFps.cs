@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SetTargetFps : MonoBehaviour {
+	public int TargetFps = 60;
+
+	void Start () {
+	}
+}
