@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
-using UnityEngine.Networking;
 
 public static class Helper 
 {

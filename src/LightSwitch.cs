@@ -4,6 +4,8 @@ public class LightSwitch : MonoBehaviour
 {
     private GameStartControl _gameStartControl;
     private bool _turnOn;
+    public Vector3 OnRotation;
+    public float RotateSpeed = 45f;
     // Use this for initialization
     void Start()
     {
@@ -13,7 +15,7 @@ public class LightSwitch : MonoBehaviour
 
     private void _gameStartControl_GameAlmostBegin()
     {
-
+        _turnOn = true;
     }
 
     private bool _onPosition;
@@ -29,6 +31,9 @@ public class LightSwitch : MonoBehaviour
 
     private void Rotate()
     {
-
+        // Turns at most RotateSpeed degrees a second and lands exactly on OnRotation.
+        var onRotation = Quaternion.Euler(OnRotation);
+        transform.rotation = Quaternion.RotateTowards(transform.rotation, onRotation, RotateSpeed * Time.deltaTime);
+        _onPosition = Quaternion.Angle(transform.rotation, onRotation) == 0;
     }
 }

@@ -4,5 +4,6 @@ public class SetTargetFps : MonoBehaviour {
 	public int TargetFps = 60;
 
 	void Start () {
+		Application.targetFrameRate = TargetFps;
 	}
 }

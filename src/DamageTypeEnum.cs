@@ -1,0 +1,5 @@
+public enum DamageTypeEnum
+{
+    Wykop,
+    Banish
+}

@@ -1,0 +1,5 @@
+public enum TimeScaleEnum
+{
+    Scaled,
+    Unscaled
+}

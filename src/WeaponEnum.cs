@@ -1,0 +1,6 @@
+public enum WeaponEnum
+{
+    Rock,
+    Greanade,
+    ImpackFuseGrenade
+}
