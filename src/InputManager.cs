@@ -69,7 +69,7 @@ public class InputManager : MonoBehaviour
 
         for (int i = 0; i < Input.touchCount; i++)
         {
-            bool hit = EventSystem.current.IsPointerOverGameObject(i);
+            bool hit = EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId);
 
             if (hit)
             {

@@ -68,7 +68,8 @@ public class ScreenClicker : MonoBehaviour
                 Pos = ray.origin;
             }
 
-            // The return leaves only this camera's lambda, not Update.
+            // The return leaves only this camera's lambda, not Update, so the UI is checked again
+            // before OnClickNothing below.
             if (CheckGuiClicked())
                 return;
 
@@ -103,7 +104,7 @@ public class ScreenClicker : MonoBehaviour
 
         // Pos stays zero when the main camera isn't in the cached list, and then no OnClickNothing
         // is raised.
-        if (anyClick == false)
+        if (anyClick == false && !CheckGuiClicked())
             if (Pos != new Vector3())
             {
                 var op = CalcOffSet();
