@@ -52,13 +52,17 @@ public class ScreenClicker : MonoBehaviour
         if(Camera.main==null)
             return;
 
+        // A press over the UI clicks nothing, neither a clickable nor OnClickNothing.
+        if (CheckGuiClicked())
+            return;
+
 
 
         bool anyClick = false;
         Vector3 Pos = new Vector3();
 
         // Every cached camera casts from the same mouse position. Pos is taken from the main
-        // camera's ray before the UI check.
+        // camera's ray.
         Cameras.ForEach(cam =>
         {
             Ray ray = cam.ScreenPointToRay(Input.mousePosition);
@@ -67,11 +71,6 @@ public class ScreenClicker : MonoBehaviour
             {
                 Pos = ray.origin;
             }
-
-            // The return leaves only this camera's lambda, not Update, so the UI is checked again
-            // before OnClickNothing below.
-            if (CheckGuiClicked())
-                return;
 
             RaycastHit hit;
 
@@ -104,7 +103,7 @@ public class ScreenClicker : MonoBehaviour
 
         // Pos stays zero when the main camera isn't in the cached list, and then no OnClickNothing
         // is raised.
-        if (anyClick == false && !CheckGuiClicked())
+        if (anyClick == false)
             if (Pos != new Vector3())
             {
                 var op = CalcOffSet();

@@ -53,15 +53,24 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
+        private Vector3[] _vertices = new Vector3[0];
 
-        public Bounds bounds
+        public Bounds bounds { get; private set; }
+
+        /// <summary>Setting the vertices recalculates the bounds, as in Unity.</summary>
+        public Vector3[] vertices
         {
-            get
+            get => _vertices;
+            set
             {
-                if (vertices.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
-                Vector3 min = vertices[0], max = vertices[0];
-                foreach (var vertex in vertices)
+                _vertices = value;
+                if (value.Length == 0)
+                {
+                    bounds = default;
+                    return;
+                }
+                Vector3 min = value[0], max = value[0];
+                foreach (var vertex in value)
                 {
                     for (var i = 0; i < 3; i++)
                     {
@@ -69,7 +78,7 @@ namespace UnityEngine
                         max[i] = Mathf.Max(max[i], vertex[i]);
                     }
                 }
-                return new Bounds((min + max) / 2, max - min);
+                bounds = new Bounds((min + max) / 2, max - min);
             }
         }
     }

@@ -162,7 +162,10 @@ namespace UnityEngine
         private static IEnumerable<GameObject> Tree(GameObject root) =>
             new[] { root }.Concat(root.transform.Children.SelectMany(child => Tree(child.gameObject)));
 
-        internal bool InPlay => this && gameObject.activeInHierarchy && (!(this is Behaviour behaviour) || behaviour.enabled);
+        // Only a Behaviour can be disabled.
+        private bool Enabled => !(this is Behaviour behaviour) || behaviour.enabled;
+
+        internal bool InPlay => this && gameObject.activeInHierarchy && Enabled;
 
         internal void Send(string message)
         {
@@ -189,7 +192,7 @@ namespace UnityEngine
 
         internal void Deactivated()
         {
-            if (Awoken && (!(this is Behaviour behaviour) || behaviour.enabled)) Send("OnDisable");
+            if (Awoken && Enabled) Send("OnDisable");
         }
 
         internal override void DestroyNow()
