@@ -10,7 +10,7 @@ public static class Helper
 	/**
 	 * Znajduje losowy element z podanej listy.
 	 */
-	public static T GetRandRandElement<T>(List<T> list)
+	public static T GetRandomElement<T>(List<T> list)
 	{
 		// A null or empty list yields default(T), which is null for reference types, so callers
 		// must check the result.

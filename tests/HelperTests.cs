@@ -84,10 +84,10 @@ public class HelperTests : SceneTest
     [Fact]
     public void SceneQueries_PickFindAndFace()
     {
-        Assert.Null(Helper.GetRandRandElement<string>(null));
-        Assert.Null(Helper.GetRandRandElement(new List<string>()));
+        Assert.Null(Helper.GetRandomElement<string>(null));
+        Assert.Null(Helper.GetRandomElement(new List<string>()));
         var options = new List<string> { "a", "b", "c" };
-        Assert.Contains(Helper.GetRandRandElement(options), options);
+        Assert.Contains(Helper.GetRandomElement(options), options);
 
         var parent = Add<Light>("Parent").transform;
         var child = Add<Light>("Child").transform;
