@@ -50,7 +50,7 @@ public class EnemyScript : MonoBehaviour
             {
                 _sloikAmmo.IncreasePoints(1);
             }
-            Transform gore = Instantiate(GorePrefab, transform.position, Quaternion.identity) as Transform;
+            Transform gore = Instantiate(GorePrefab, transform.position, Quaternion.identity);
             gore.localScale = new Vector3(10, 10, 10);
             Destroy(gore.gameObject, 1f);
         }

@@ -33,7 +33,7 @@ public class EnemySpawner : MonoBehaviour
     private void SpawnEnemy()
     {
         _spawnCounter++;
-        Transform newEnemy = Instantiate(ZombiePrefab, GetSpawnPos(), Quaternion.identity) as Transform;
+        Transform newEnemy = Instantiate(ZombiePrefab, GetSpawnPos(), Quaternion.identity);
         newEnemy.Rotate(0, 90, 0);
         EnemyScript enemyScript = newEnemy.GetComponent<EnemyScript>();
         int hp = CalcHp(_spawnCounter);

@@ -189,7 +189,7 @@ public class ScriptManager : MonoBehaviour
                 // Get components
                 var components = transform.GetComponents<T>().ToList();
                 // And from children
-                components.AddRange(transform.GetComponentsInChildren<T>().ToList());
+                components.AddRange(transform.GetComponentsInChildren<T>());
 
                 if (components.Count == 0)
                 {

@@ -21,7 +21,7 @@ public class SelfDestroyDecorator : MonoBehaviour
                 // Child lookup includes self, so own renderers are listed twice; harmless for the
                 // All check.
                 _renderers = GetComponents<Renderer>().ToList();
-                _renderers.AddRange(GetComponentsInChildren<Renderer>().ToList());
+                _renderers.AddRange(GetComponentsInChildren<Renderer>());
             }
             return _renderers;
         }
