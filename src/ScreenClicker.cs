@@ -59,9 +59,9 @@ public class ScreenClicker : MonoBehaviour
 
 
         bool anyClick = false;
-        Vector3 Pos = new Vector3();
+        Vector3 pos = new Vector3();
 
-        // Every cached camera casts from the same mouse position. Pos is taken from the main
+        // Every cached camera casts from the same mouse position. pos is taken from the main
         // camera's ray.
         Cameras.ForEach(cam =>
         {
@@ -69,7 +69,7 @@ public class ScreenClicker : MonoBehaviour
 
             if (cam == Camera.main)
             {
-                Pos = ray.origin;
+                pos = ray.origin;
             }
 
             RaycastHit hit;
@@ -80,34 +80,33 @@ public class ScreenClicker : MonoBehaviour
 
                 // Children, self and parents overlap (both the child and parent lookups include
                 // the object itself), so Distinct keeps one Click per component for each camera.
-                var toShots = objectHit.GetComponentsInChildren<IClickable>().ToList();
-                var toShots2 = objectHit.GetComponents<IClickable>();
-                var toShots3 = objectHit.GetComponentsInParent<IClickable>();
+                var childClickables = objectHit.GetComponentsInChildren<IClickable>();
+                var ownClickables = objectHit.GetComponents<IClickable>();
+                var parentClickables = objectHit.GetComponentsInParent<IClickable>();
 
-                var l = toShots.ToList();
-                l.AddRange(toShots2);
-                l.AddRange(toShots3);
-                l = l.Distinct().ToList();
+                var clickables = childClickables.ToList();
+                clickables.AddRange(ownClickables);
+                clickables.AddRange(parentClickables);
+                clickables = clickables.Distinct().ToList();
 
-                l.ToList().ForEach(x =>
+                clickables.ForEach(x =>
                  {
                      anyClick = true;
                      x.Click();
                  });
 
                 // This ends only this camera's cast; the other cameras still run.
-                if(l.Any())
+                if(clickables.Any())
                     return;
             }
         });
 
-        // Pos stays zero when the main camera isn't in the cached list, and then no OnClickNothing
+        // pos stays zero when the main camera isn't in the cached list, and then no OnClickNothing
         // is raised.
         if (anyClick == false)
-            if (Pos != new Vector3())
+            if (pos != new Vector3())
             {
-                var op = CalcOffSet();
-                ClickNothing(op);
+                ClickNothing(CalcOffSet());
 
             }
     }
@@ -144,9 +143,8 @@ public class ScreenClicker : MonoBehaviour
         // Only the first touch is checked.
         if (Input.touchCount > 0)
         {
-            var touch1 = Input.GetTouch(0);
-           var ou = EventSystem.current.IsPointerOverGameObject(touch1.fingerId);
-           overUiItem = overUiItem || ou;
+            var touch = Input.GetTouch(0);
+            overUiItem = overUiItem || EventSystem.current.IsPointerOverGameObject(touch.fingerId);
         }
         
         return overUiItem;
