@@ -30,9 +30,9 @@ public class Clicker : MonoBehaviour
         if (cameraRayResult != null && ElementClicked != null) ElementClicked(cameraRayResult);
 
         // A second, thicker query with 1.5; both events can fire from one press.
-        CameraRayResult cameraRay2Result = ObjectPlacer.GetPointOnMeshThickRaycast(Camera.main, IgnoreLayerMask, 1.5f);
+        CameraRayResult thickRaycastResult = ObjectPlacer.GetPointOnMeshThickRaycast(Camera.main, IgnoreLayerMask, 1.5f);
 
-        if (cameraRay2Result != null && ThickRaycastClicked != null) ThickRaycastClicked(cameraRay2Result);
+        if (thickRaycastResult != null && ThickRaycastClicked != null) ThickRaycastClicked(thickRaycastResult);
     }
 
 }
@@ -69,9 +69,7 @@ public class InputManager : MonoBehaviour
 
         for (int i = 0; i < Input.touchCount; i++)
         {
-            bool hit = EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId);
-
-            if (hit)
+            if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId))
             {
                 isHit = true;
             }
