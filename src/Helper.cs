@@ -233,9 +233,7 @@ public static class Helper
 		Vector3 forward = transform.forward;
 		// Vector3.Angle is unsigned (0..180), so frontAngle is half the cone. For example, 45
 		// gives a 90 degree cone.
-		float angle = Vector3.Angle(targetDir, forward);
-		bool ret = angle < frontAngle;
-		return ret;
+		return Vector3.Angle(targetDir, forward) < frontAngle;
 	}
 	
 	/**
@@ -256,8 +254,7 @@ public static class Helper
 			float distance = (location - targetPos).magnitude;
 			// The result is 1 at the target and 0 at radius, and it goes negative beyond that
 			// because it is not clamped. For example, distance 5 with radius 20 gives 0.75.
-			float falloff = 1 - distance /radius;
-			return falloff;
+			return 1 - distance /radius;
 		}
 
 		/**
@@ -266,8 +263,7 @@ public static class Helper
 		public static float EaseInLerp(float lerpValue)
 		{
 			// This maps 0..1 to 0..1 with a slow start. For example, 0.5 gives about 0.293.
-			float falloff = 1 - Mathf.Cos(lerpValue * Mathf.PI * 0.5f);
-			return falloff;
+			return 1 - Mathf.Cos(lerpValue * Mathf.PI * 0.5f);
 		}
 		
 		/**
@@ -275,8 +271,7 @@ public static class Helper
 		 */
 		public static float EaseOutLerp(float lerpValue)
 		{
-			float falloff = Mathf.Sin(lerpValue * Mathf.PI * 0.5f);
-			return falloff;
+			return Mathf.Sin(lerpValue * Mathf.PI * 0.5f);
 		}
 
 		/**
@@ -286,8 +281,7 @@ public static class Helper
 		{
 			float percent = EaseInLerp(lerpValue);
 			// For example, min 10, max 20 and lerpValue 1 give 20.
-			float ret = percent * (max - min) + min;
-			return ret;
+			return percent * (max - min) + min;
 		}
 	}
 }
