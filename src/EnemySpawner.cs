@@ -41,8 +41,8 @@ public class EnemySpawner : MonoBehaviour
 
         if (EffectPrefab)
         {
-            Transform effort = Instantiate(EffectPrefab, newEnemy.transform.position, Quaternion.identity);
-            Destroy(effort.gameObject, 6f);
+            Transform effect = Instantiate(EffectPrefab, newEnemy.transform.position, Quaternion.identity);
+            Destroy(effect.gameObject, 6f);
         }
     }
 

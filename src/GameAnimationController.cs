@@ -35,19 +35,19 @@ public class GameAnimationController : MonoBehaviour
         }
     }
 
-    private volatile bool _firstUpdate;
+    private volatile bool _firstUpdateDone;
     /// <summary>
     /// The body runs only on the first frame. On a non-first load it fires both start events at
     /// once instead of waiting for the timed sequence in GameStartControl.
     /// </summary>
     private void Update()
     {
-        if (_firstUpdate)
+        if (_firstUpdateDone)
         {
             return;
         }
 
-        _firstUpdate = true;
+        _firstUpdateDone = true;
 
         if (GameMasterControl.GameState.IsFirstLoad)
         {

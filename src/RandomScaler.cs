@@ -9,18 +9,18 @@ public class RandomScaler : MonoBehaviour
 
     }
 
-    private bool _firstUpdate;
+    private bool _firstUpdateDone;
     // Update is called once per frame
     void Update()
     {
         // Runs once. y becomes a random 0.3x to 1.8x of its current value, e.g. 2 gives 0.6 to
         // 3.6.
-        if (_firstUpdate)
+        if (_firstUpdateDone)
         {
             return;
         }
 
-        _firstUpdate = true;
+        _firstUpdateDone = true;
 
         transform.localScale = new Vector3(
             transform.localScale.x,

@@ -40,16 +40,16 @@ public class SloikAmmo : MonoBehaviour
 
             _ammoEntries.ForEach(x =>
             {
-                x.Click += X_Click;
+                x.Click += AmmoEntry_Click;
             });
 
             return _ammoEntries;
         }
     }
 
-    private void X_Click(AmmoEntry obj)
+    private void AmmoEntry_Click(AmmoEntry ammoEntry)
     {
-        SelectAmmo(obj);
+        SelectAmmo(ammoEntry);
     }
 
     private List<AmmoEntry> _ammoEntries;
