@@ -69,11 +69,9 @@ public class ScriptManager : MonoBehaviour
         }
 
         var component = FindObjectOfType<T>();
+        if (component == null)
         {
-            if (component == null)
-            {
-                return null;
-            }
+            return null;
         }
 
         lock (Current)
