@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class LightmapPrefab : MonoBehaviour
 {
-    public Vector3 LightMapScaleOffSet;
+    public Vector4 LightMapScaleOffSet;
     public int LightMapIndex;
 
     private Renderer _renderer;
@@ -33,7 +33,7 @@ public class LightmapPrefab : MonoBehaviour
         {
             // Index 0 with a zero offset counts as "not captured yet", so the current renderer
             // values are recorded instead of applied.
-            if (LightMapIndex == 0 && LightMapScaleOffSet == default(Vector3))
+            if (LightMapIndex == 0 && LightMapScaleOffSet == default(Vector4))
             {
                 LightMapIndex = Renderer.lightmapIndex;
                 LightMapScaleOffSet = Renderer.lightmapScaleOffset;

@@ -36,7 +36,7 @@ namespace UnityEngine
     {
         public Material material { get; set; } = new Material();
         public int lightmapIndex { get; set; }
-        public Vector3 lightmapScaleOffset { get; set; }
+        public Vector4 lightmapScaleOffset { get; set; }
 
         /// <summary>Enabled, active, and its position inside some enabled camera's view.</summary>
         public bool isVisible => enabled && gameObject.activeInHierarchy && FindObjectsOfType<Camera>().Any(c => c.enabled && c.Sees(transform.position));

@@ -117,6 +117,8 @@ namespace UnityEngine
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
+    public record struct Vector4(float x, float y, float z, float w);
+
     public struct Quaternion
     {
         public float x, y, z, w;

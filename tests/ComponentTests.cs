@@ -28,7 +28,7 @@ public class ComponentTests : SceneTest
     {
         var renderer = Add<MeshRenderer>();
         renderer.lightmapIndex = 2;
-        renderer.lightmapScaleOffset = new Vector3(0.5f, 0.5f, 0.25f);
+        renderer.lightmapScaleOffset = new Vector4(0.5f, 0.5f, 0.25f, 0.75f);
         var prefab = renderer.gameObject.AddComponent<LightmapPrefab>();
         Engine.Frame(0.5f);
         Assert.Equal(2, prefab.LightMapIndex);
@@ -36,7 +36,7 @@ public class ComponentTests : SceneTest
 
         var copy = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
         copy.Renderer.lightmapIndex = 0;
-        copy.Renderer.lightmapScaleOffset = Vector3.zero;
+        copy.Renderer.lightmapScaleOffset = default(Vector4);
         Engine.Frame(0.5f);
         Assert.Equal(2, copy.Renderer.lightmapIndex);
         Assert.Equal(renderer.lightmapScaleOffset, copy.Renderer.lightmapScaleOffset);
