@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System;
 using UnityEngine.UI;
 
@@ -180,9 +181,9 @@ public static class Helper
 		}			
 		if (child)
 		{
-			// GetComponentsInChildren also returns the parent's own components, so self and child
-			// together list them twice.
-			elements.AddRange(parent.GetComponentsInChildren<T>());
+			// GetComponentsInChildren also returns the parent's own components, so those already
+			// listed are skipped.
+			elements.AddRange(parent.GetComponentsInChildren<T>().Except(elements));
 		}
 		return elements;
 	}

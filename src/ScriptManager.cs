@@ -11,8 +11,7 @@ public class ScriptManager : MonoBehaviour
     private static ScriptManager _current;
 
     /// <summary>
-    /// Each list keys entries by owner transform, one entry per transform, regardless of the
-    /// component type requested.
+    /// Each list keys entries by owner transform and requested component type.
     /// </summary>
     private readonly List<ComponentCacheEntry> _componentsOwnesCacheSelf = new List<ComponentCacheEntry>();
     private readonly List<ComponentCacheEntry> _componentsOwnesCacheSelfChild = new List<ComponentCacheEntry>();
@@ -91,9 +90,7 @@ public class ScriptManager : MonoBehaviour
     {
         lock (Current)
         {
-            // The match ignores T: if the same transform was first cached for another type, this
-            // cast throws InvalidCastException.
-            var componentCache = Current._componentsOwnesCacheSelf.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID());
+            var componentCache = Current._componentsOwnesCacheSelf.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID() && x.ComponentType == typeof(T));
             if (componentCache == null)
             {
                 // Get component
@@ -105,7 +102,7 @@ public class ScriptManager : MonoBehaviour
                 }
 
                 // Cache it
-                Current._componentsOwnesCacheSelf.Add(new ComponentCacheEntry(transform, component));
+                Current._componentsOwnesCacheSelf.Add(new ComponentCacheEntry(transform, typeof(T), component));
                 return component;
             }
 
@@ -120,7 +117,7 @@ public class ScriptManager : MonoBehaviour
     {
         lock (Current)
         {
-            var componentCache = Current._componentsOwnesCacheSelfChild.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID());
+            var componentCache = Current._componentsOwnesCacheSelfChild.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID() && x.ComponentType == typeof(T));
             if (componentCache == null)
             {
                 // Get self compoent
@@ -137,7 +134,7 @@ public class ScriptManager : MonoBehaviour
                 }
 
                 // Cache it
-                Current._componentsOwnesCacheSelfChild.Add(new ComponentCacheEntry(transform, component));
+                Current._componentsOwnesCacheSelfChild.Add(new ComponentCacheEntry(transform, typeof(T), component));
                 return component;
             }
 
@@ -152,9 +149,8 @@ public class ScriptManager : MonoBehaviour
     {
         lock (Current)
         {
-            // Same type-blind key as above; an empty result is not cached and returns a fresh
-            // list.
-            var componentsCache = Current._componentsOwnesCacheSelfMulti.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID());
+            // An empty result is not cached and returns a fresh list.
+            var componentsCache = Current._componentsOwnesCacheSelfMulti.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID() && x.ComponentType == typeof(T));
             if (componentsCache == null)
             {
                 // Get components
@@ -165,7 +161,7 @@ public class ScriptManager : MonoBehaviour
                 }
 
                 // Cache them
-                Current._componentsOwnesCacheSelfMulti.Add(new ComponentCacheEntryMultiple(transform, components.Select(x => (Component)x).ToList()));
+                Current._componentsOwnesCacheSelfMulti.Add(new ComponentCacheEntryMultiple(transform, typeof(T), components.Select(x => (Component)x).ToList()));
                 return components;
             }
 
@@ -181,13 +177,13 @@ public class ScriptManager : MonoBehaviour
     {
         lock (Current)
         {
-            var componentsCache = Current._componentsOwnesCacheSelfChildMulti.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID());
+            var componentsCache = Current._componentsOwnesCacheSelfChildMulti.FirstOrDefault(x => x.Owner.GetInstanceID() == transform.GetInstanceID() && x.ComponentType == typeof(T));
             if (componentsCache == null)
             {
                 // Get components
                 var components = transform.GetComponents<T>().ToList();
-                // And from children
-                components.AddRange(transform.GetComponentsInChildren<T>());
+                // And from children; that lookup includes the object itself, so own ones are skipped
+                components.AddRange(transform.GetComponentsInChildren<T>().Except(components));
 
                 if (components.Count == 0)
                 {
@@ -195,7 +191,7 @@ public class ScriptManager : MonoBehaviour
                 }
 
                 // Cache them
-                Current._componentsOwnesCacheSelfChildMulti.Add(new ComponentCacheEntryMultiple(transform, components.Select(x => (Component)x).ToList()));
+                Current._componentsOwnesCacheSelfChildMulti.Add(new ComponentCacheEntryMultiple(transform, typeof(T), components.Select(x => (Component)x).ToList()));
                 return components;
             }
 

@@ -94,6 +94,14 @@ public class ComponentTests : SceneTest
         Assert.Single(ScriptManager.GetComponentsSelf<Light>(owner.transform));
         Assert.Single(ScriptManager.GetComponentsSelfChildren<Light>(holder));
 
+        // Each type is cached apart, and the holder's own component is listed once.
+        var animator = owner.gameObject.AddComponent<Animator>();
+        var holderAnimator = holder.gameObject.AddComponent<Animator>();
+        Assert.Same(animator, ScriptManager.GetComponentSelf<Animator>(owner.transform));
+        Assert.Same(holderAnimator, ScriptManager.GetComponentSelfChildren<Animator>(holder));
+        Assert.Equal(new[] { animator }, ScriptManager.GetComponentsSelf<Animator>(owner.transform));
+        Assert.Equal(new[] { holderAnimator }, ScriptManager.GetComponentsSelfChildren<Animator>(holder));
+
         owner.gameObject.AddComponent<Light>();
         holder.gameObject.AddComponent<Light>();
         Assert.Single(ScriptManager.GetComponentsSelf<Light>(owner.transform));

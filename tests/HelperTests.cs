@@ -96,7 +96,7 @@ public class HelperTests : SceneTest
         Helper.EnumerateChildren(parent, visited.Add);
         Assert.Equal(new[] { child }, visited);
         Assert.Single(Helper.GetElementsFrom<Light>(true, false, parent));
-        Assert.Equal(3, Helper.GetElementsFrom<Light>(true, true, parent).Count);
+        Assert.Equal(2, Helper.GetElementsFrom<Light>(true, true, parent).Count);
         Assert.Equal(2, Helper.GetElementsFrom<Light>(true, false, new List<Transform> { parent, child }).Count);
 
         Engine.Frame(1);
