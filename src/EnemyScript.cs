@@ -83,7 +83,9 @@ public class EnemyScript : MonoBehaviour
                 if (NonDamage == false)
                     _playerHp.TakeDamage(this);   
                 
-                // A Banish death gives no points but is still reported to the manager.
+                // A Banish death gives no points but is still reported to the manager. Hits that
+                // arrive before the object is gone are ignored, as in TakeDamage.
+                IsAlive = false;
                 Die(DamageTypeEnum.Banish); 
             }
         }

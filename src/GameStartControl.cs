@@ -16,12 +16,17 @@ public class GameStartControl : MonoBehaviour
     }
 
     /// <summary>
-    /// GameAlmostBegin fires at 14 s and GameBegin at 15 s. Start always begins this wait, even
-    /// when the intro is skipped.
+    /// GameAlmostBegin fires at 14 s and GameBegin at 15 s, unless a skipped intro has already
+    /// raised both.
     /// </summary>
     private IEnumerator GameWait()
     {
         yield return new WaitForSeconds(14);
+
+        if (IsPlaying)
+        {
+            yield break;
+        }
 
         GameAlmostBeginMethod();
 

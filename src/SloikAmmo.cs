@@ -90,19 +90,18 @@ public class SloikAmmo : MonoBehaviour
     }
 
     /// <summary>
-    /// The comparison is strict: with exactly 10 points a Greanade is unaffordable, while 11 allows
-    /// it and leaves 1.
+    /// Exactly the cost is enough: with 10 points a Greanade is affordable and leaves 0.
     /// </summary>
     private bool EnoughtPoints(AmmoEntry ammoEntry)
     {
         if (ammoEntry.AmmoType == WeaponEnum.Greanade)
         {
-            return Points > _pulpetyCost;
+            return Points >= _pulpetyCost;
         }
 
         if (ammoEntry.AmmoType == WeaponEnum.ImpackFuseGrenade)
         {
-            return Points > _fasolkaCost;
+            return Points >= _fasolkaCost;
         }
 
         return true;

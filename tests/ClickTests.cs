@@ -51,11 +51,13 @@ public class ClickTests : SceneTest
         Assert.Equal(3, changes);
         Assert.Same(greanade, ammo.SelectedAmmoEntry);
 
-        // Exactly 10 points no longer cover a Greanade.
+        // Exactly 10 points still cover a Greanade; fewer don't.
         for (var i = 0; i < 8; i++)
         {
             ammo.SpendPoints(greanade);
         }
+        Assert.Same(greanade, ammo.SelectedAmmoEntry);
+        ammo.SpendPoints(Entry(ammo, WeaponEnum.ImpackFuseGrenade));
         Assert.Same(Entry(ammo, WeaponEnum.Rock), ammo.SelectedAmmoEntry);
         Assert.Equal(1f, greanade.UIAmmo.transform.localScale.y);
     }
